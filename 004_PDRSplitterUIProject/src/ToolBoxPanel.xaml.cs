@@ -1,0 +1,23 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+
+namespace PDRSplitterUIProject
+{
+	public partial class ToolBoxPanel2 : UserControl
+	{
+		/// <summary>
+		/// Must match x:Class in ToolBoxPanel2.xaml, despite this file's different name.
+		/// </summary>
+		public ToolBoxPanel2()
+		{
+			// Required to initialize variables
+			InitializeComponent();
+		   
+			
+		}
+		
+	   
+	}
+}
