@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
-using PdfSharp.Pdf;
-using PdfSharp.Pdf.IO;
+using PdfSharpCore.Pdf;
+using PdfSharpCore.Pdf.IO;
 using System.IO;
 using GhostscriptSharp;
 using GhostscriptSharp.Settings;

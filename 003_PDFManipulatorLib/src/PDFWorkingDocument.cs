@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using PdfSharp.Pdf;
+using PdfSharpCore.Pdf;
 using System.Collections.ObjectModel;
 using System.Linq;
 
