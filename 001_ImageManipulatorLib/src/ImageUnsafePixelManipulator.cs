@@ -17,14 +17,15 @@ namespace ImageManipulatorLib
         {
             Rectangle rect = new Rectangle(0, 0, image.Width, image.Height);
             // Cloning to 24bpp makes every pixel exactly 3 bytes, which the index arithmetic
-            // relies on, whatever the source format was.
+            // relies on, whatever the source format was. LockBits asks for 24bpp as well, since
+            // libgdiplus's Clone keeps the source format.
             Bitmap modifiableImage = image.Clone(rect, PixelFormat.Format24bppRgb);
             //koristicu min i max vrednost za pixele
             uint minX = uint.MaxValue, minY = uint.MaxValue, maxX = 0, maxY = 0;
             bool skip = false;
             Rectangle crop;
 
-            System.Drawing.Imaging.BitmapData bitmapData = modifiableImage.LockBits(rect, ImageLockMode.ReadWrite, modifiableImage.PixelFormat);
+            System.Drawing.Imaging.BitmapData bitmapData = modifiableImage.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
 
             IntPtr ptrFirstPixel = bitmapData.Scan0;
             int bytes = bitmapData.Stride * modifiableImage.Height;
@@ -100,7 +101,7 @@ namespace ImageManipulatorLib
             Bitmap toCheck = image.Clone(rect, PixelFormat.Format24bppRgb);
             bool skip = false;
 
-            BitmapData bitmapData = toCheck.LockBits(rect, ImageLockMode.ReadWrite, toCheck.PixelFormat);
+            BitmapData bitmapData = toCheck.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
             IntPtr ptrFirstPixel = bitmapData.Scan0;
             int bytes = bitmapData.Stride * toCheck.Height;
             byte[] rgbValues = new byte[bytes];
@@ -144,7 +145,7 @@ namespace ImageManipulatorLib
 
                     if (Math.Abs(pix.R - pix.G) > threshold && Math.Abs(pix.G - pix.B) > threshold && Math.Abs(pix.R - pix.B) > threshold)
                     {
-                        maxY = pixel;
+                        maxY = currentLine;
                         //break
                         currentLine = 0;
                         break;
@@ -212,7 +213,7 @@ namespace ImageManipulatorLib
             bool gray = true;
             Bitmap toCheck = image.Clone(rect, PixelFormat.Format24bppRgb);
             bool skip = false;
-            BitmapData bitmapData = toCheck.LockBits(rect, ImageLockMode.ReadWrite, toCheck.PixelFormat);
+            BitmapData bitmapData = toCheck.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
             IntPtr ptrFirstPixel = bitmapData.Scan0;
             int bytes = bitmapData.Stride * toCheck.Height;
             byte[] rgbValues = new byte[bytes];
