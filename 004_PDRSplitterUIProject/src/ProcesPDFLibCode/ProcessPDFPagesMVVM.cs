@@ -22,7 +22,7 @@ using System.Windows.Media;
 using Color = System.Windows.Media.Color;
 using System.ComponentModel;
 using System.Collections.Specialized;
-using PDRSplitterUIProject.ExportPageImage;
+using PDRSplitterUIProject.ExportPageImage.View;
 using PDRSplitterUIProject.MainWindowCode;
 
 namespace PDRSplitterUIProject.ProcesPDFLibCode
@@ -203,7 +203,7 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
         private void OpenExportImageDialog()
         {
             ExportPageImageWindow exportImageWindow = new ExportPageImageWindow();
-            exportImageWindow.Owner = this.MainWindowRef;
+            exportImageWindow.Owner = MainWindowRef;
             exportImageWindow.ShowDialog();
 
         }
@@ -215,7 +215,7 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
                 var nextPage = PDFColorSplitterProjectInstance.ActivePage;
                 // A removed page gets a mode that neither filter accepts, so it drops out of both
                 // lists while staying in AllPages.
-                PDFColorSplitterProjectInstance.ActivePage.PageColorMode = ColorMode.ColorRemoved;
+                PDFColorSplitterProjectInstance.ActivePage.PageColorMode = ColorMode.ColorDeleted;
                 RefreshUI();
                 // Steps one page past the removed one; past the end, SetActiveImage falls back to
                 // page 0.
@@ -228,7 +228,7 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
             if (MessageBox.Show("Are you sure?", "Warning", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
                 var nextPage = PDFColorSplitterProjectInstance.ActivePage;
-                PDFColorSplitterProjectInstance.ActivePage.PageColorMode = ColorMode.Removed;
+                PDFColorSplitterProjectInstance.ActivePage.PageColorMode = ColorMode.GrayDeleted;
                 RefreshUI();
                 SetActiveImage(nextPage.PageNumber + 1);
             }
@@ -1093,11 +1093,11 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
 
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
-                    // On cancel every page goes back to Undefined, so partial results never stay
+                    // On cancel every page goes back to None, so partial results never stay
                     // in either list.
                     foreach (var page in PDFColorSplitterProjectInstance.AllPages)
                     {
-                        page.PageColorMode = ColorMode.Undefined;
+                        page.PageColorMode = ColorMode.None;
                     }
                     
                     gray.Clear();
@@ -1377,7 +1377,7 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
         {
             foreach (var page in PDFColorSplitterProjectInstance.AllPages)
             {
-                page.PageColorMode = ColorMode.Undefined;
+                page.PageColorMode = ColorMode.None;
             }
             RefreshUI();
             SetActiveImage(0);
