@@ -318,7 +318,7 @@ namespace PDRSplitterUIProject.MainWindowCode
 
         void EvneteclConnectAction()
         {
-            Process.Start("http://www.company.example");
+            Process.Start(new ProcessStartInfo("http://www.company.example") { UseShellExecute = true });
         }
 
         /// <summary>

@@ -192,12 +192,12 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
 
         private void FacebookLikeAction()
         {
-            Process.Start("http://www.facebook.com");
+            Process.Start(new ProcessStartInfo("http://www.facebook.com") { UseShellExecute = true });
         }
 
         private void TwitterTwittAction()
         {
-            Process.Start("http://www.twitter.com");
+            Process.Start(new ProcessStartInfo("http://www.twitter.com") { UseShellExecute = true });
         }
 
         private void OpenExportImageDialog()
@@ -1325,6 +1325,8 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
                 // dispatcher thread rather than the render thread.
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
+                    // The pages of a document opened before are dropped first.
+                    PDFColorSplitterProjectInstance.AllPages.Clear();
                     foreach (var item in PDFWorkingDocument.AllPages)
                     {
                         PDFColorSplitterProjectInstance.AllPages.Add(item);
