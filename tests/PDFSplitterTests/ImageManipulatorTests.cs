@@ -32,11 +32,7 @@ namespace PDFSplitterTests
         [Fact]
         public void GetColorRectangleOptimalTestFramesTheColour()
         {
-            Rectangle found = manipulator.GetColorRectangleOptimalTest(TestData.Picture("optimal.png", 595, 842, Color.Orange), 2);
-            Assert.InRange(found.X, 98, 102);
-            Assert.InRange(found.Y, 98, 102);
-            Assert.InRange(found.Width, 196, 202);
-            Assert.InRange(found.Height, 196, 202);
+            AssertFramesTheSquare(manipulator.GetColorRectangleOptimalTest(TestData.Picture("optimal.png", 595, 842, Color.Orange), 2));
 
             // A picture without colour gives an empty rectangle.
             Assert.Equal(Rectangle.Empty, manipulator.GetColorRectangleOptimalTest(TestData.Picture("gray.png", 595, 842, Color.Gray), 2));
@@ -45,7 +41,15 @@ namespace PDFSplitterTests
         [Fact]
         public void GetColorRectangleTestFramesTheColour()
         {
-            Rectangle found = manipulator.GetColorRectangleTest(TestData.Picture("rectangle.png", 842, 595, Color.Orange), 2);
+            AssertFramesTheSquare(manipulator.GetColorRectangleTest(TestData.Picture("rectangle.png", 842, 595, Color.Orange), 2));
+        }
+
+        /// <summary>
+        /// The pictures' square stands at (100, 100) and is 200 wide and high; the scans sample
+        /// every second pixel.
+        /// </summary>
+        private static void AssertFramesTheSquare(Rectangle found)
+        {
             Assert.InRange(found.X, 98, 102);
             Assert.InRange(found.Y, 98, 102);
             Assert.InRange(found.Width, 196, 202);
