@@ -24,13 +24,13 @@ namespace ImageManipulatorLib
             bool color = false;
             // The height of 300 * sqrt(2) gives 424 after truncation, so every page is fitted into
             // a 300 x 424 portrait box.
-            Bitmap tmp = LoadResizeResampleImage(new Size(300, (int)(Math.Sqrt(2) * 300)), filename);
+            using Bitmap tmp = LoadResizeResampleImage(new Size(300, (int)(Math.Sqrt(2) * 300)), filename);
             // Only the part after the last backslash is kept, so a path with forward slashes keeps
             // its folders in the saved name.
             string fileName = filename.Split('\\').Last();
 
-            // A sensitivity of 3 means a sample counts as colour only if every pair of its
-            // channels differs by more than 3.
+            // A sensitivity of 3 means a sample counts as colour if any pair of its channels
+            // differs by more than 3.
             if (ImageUnsafePixelManipulator.IsImageGrayScale(tmp, 3))
             {
                 SaveImage(tmp, thumbsFolder + "\\GrayPagesImages\\" + fileName);
@@ -48,12 +48,14 @@ namespace ImageManipulatorLib
 
         public Rectangle GetColorRectangleTest(string fileName, int threshold)
         {
-            return ImageUnsafePixelManipulator.GetColorRectangle((Bitmap)Image.FromFile(fileName), threshold);
+            using Bitmap image = (Bitmap)Image.FromFile(fileName);
+            return ImageUnsafePixelManipulator.GetColorRectangle(image, threshold);
         }
 
         public Rectangle GetColorRectangleOptimalTest(string fileName, int threshold)
         {
-            return ImageUnsafePixelManipulator.GetColorRectangleOptimal((Bitmap)Image.FromFile(fileName), threshold);
+            using Bitmap image = (Bitmap)Image.FromFile(fileName);
+            return ImageUnsafePixelManipulator.GetColorRectangleOptimal(image, threshold);
         }
 
         //ucitava <fileName> sliku i vraca je u obliku bitmape
@@ -84,7 +86,7 @@ namespace ImageManipulatorLib
         public Bitmap LoadResizeResampleImage(Size resultSize, string fileName)
         {
             float ratio = 0;
-            Bitmap img = (Bitmap)Image.FromFile(fileName);
+            using Bitmap img = (Bitmap)Image.FromFile(fileName);
 
             if (img.Height > img.Width)
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.IO;
 using System.Runtime.InteropServices;
 namespace ImageManipulatorLib
 {
@@ -19,7 +20,7 @@ namespace ImageManipulatorLib
             // Cloning to 24bpp makes every pixel exactly 3 bytes, which the index arithmetic
             // relies on, whatever the source format was. LockBits asks for 24bpp as well, since
             // libgdiplus's Clone keeps the source format.
-            Bitmap modifiableImage = image.Clone(rect, PixelFormat.Format24bppRgb);
+            using Bitmap modifiableImage = image.Clone(rect, PixelFormat.Format24bppRgb);
             //koristicu min i max vrednost za pixele
             uint minX = uint.MaxValue, minY = uint.MaxValue, maxX = 0, maxY = 0;
             bool skip = false;
@@ -34,7 +35,9 @@ namespace ImageManipulatorLib
             // locked bitmap. So marking never changes a later test.
             Marshal.Copy(ptrFirstPixel, rgbValues, 0, bytes);
 
-            for (uint currentLine = 0; currentLine < modifiableImage.Width; currentLine += 2)
+            // The skipped samples read the next column, so the last column of an odd width is left
+            // out.
+            for (uint currentLine = 0; currentLine + 1 < modifiableImage.Width; currentLine += 2)
             {
                 for (uint pixel = 0; pixel < modifiableImage.Height; pixel += 2)
                 {
@@ -43,7 +46,7 @@ namespace ImageManipulatorLib
                     byte* currentPixel = (byte*)((IntPtr)ptrFirstPixel + index);
                     Color pix = Color.FromArgb(rgbValues[index], rgbValues[index + 1], rgbValues[index + 2]);
 
-                    if (Math.Abs(pix.R - pix.G) > threshold && Math.Abs(pix.G - pix.B) > threshold && Math.Abs(pix.R - pix.B) > threshold)
+                    if (Math.Abs(pix.R - pix.G) > threshold || Math.Abs(pix.G - pix.B) > threshold || Math.Abs(pix.R - pix.B) > threshold)
                     {
                         *(currentPixel + 2) = 255;
                         *(currentPixel + 1) = 45;
@@ -78,8 +81,7 @@ namespace ImageManipulatorLib
 
             //vraca bitmapu u normalno stanje
             modifiableImage.UnlockBits(bitmapData);
-            modifiableImage.Save("d:\\fon\\Interakcija covek racunar\\ProjekatAplikacija\\test" +
-                " images\\generisane030812\\generisana.jpg", ImageFormat.Jpeg);
+            modifiableImage.Save(Path.Combine(Path.GetTempPath(), "generisana.jpg"), ImageFormat.Jpeg);
             return crop;
         }
 
@@ -98,7 +100,7 @@ namespace ImageManipulatorLib
 
             Rectangle rect = new Rectangle(0, 0, image.Width, image.Height);
             int minY = 0, minX = 0, maxX = 0, maxY = 0;
-            Bitmap toCheck = image.Clone(rect, PixelFormat.Format24bppRgb);
+            using Bitmap toCheck = image.Clone(rect, PixelFormat.Format24bppRgb);
             bool skip = false;
 
             BitmapData bitmapData = toCheck.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
@@ -108,7 +110,8 @@ namespace ImageManipulatorLib
 
             Marshal.Copy(ptrFirstPixel, rgbValues, 0, bytes);
 
-            for (int currentLine = 0; currentLine < toCheck.Height; currentLine += 2)
+            // The skipped samples read the next row, so the last row of an odd height is left out.
+            for (int currentLine = 0; currentLine + 1 < toCheck.Height; currentLine += 2)
             {
                 for (int pixel = 0; pixel < toCheck.Width; pixel += 2)
                 {
@@ -117,7 +120,7 @@ namespace ImageManipulatorLib
                     byte* currentPixel = (byte*)((IntPtr)ptrFirstPixel + index);
                     Color pix = Color.FromArgb(rgbValues[index], rgbValues[index + 1], rgbValues[index + 2]);
 
-                    if (Math.Abs(pix.R - pix.G) > threshold && Math.Abs(pix.G - pix.B) > threshold && Math.Abs(pix.R - pix.B) > threshold)
+                    if (Math.Abs(pix.R - pix.G) > threshold || Math.Abs(pix.G - pix.B) > threshold || Math.Abs(pix.R - pix.B) > threshold)
                     {
                         //moze da se desi da imamo karaktere velicine 4pt, sa velikom slucajnoscu ce biti bar jedan 
                         //uhvacen, i onda uzimamo burazeru koji pokriva sve tekstove u pravougaoniku umesto svega posotjeceg teksta 
@@ -137,13 +140,12 @@ namespace ImageManipulatorLib
                 for (int pixel = toCheck.Width; pixel > 0; pixel -= 2)
                 {
                     skip = !skip;
-                    // The index counts back from the start of the current row. So the three bytes
-                    // read end at index, which is why the colour is read from index - 2 to index.
-                    int index = currentLine * bitmapData.Stride - pixel * 3;
+                    // pixel runs from the width down to 1, so the column read is pixel - 1.
+                    int index = currentLine * bitmapData.Stride + (pixel - 1) * 3;
                     byte* currentPixel = (byte*)((IntPtr)ptrFirstPixel + index);
-                    Color pix = Color.FromArgb(rgbValues[index - 2], rgbValues[index - 1], rgbValues[index]);
+                    Color pix = Color.FromArgb(rgbValues[index], rgbValues[index + 1], rgbValues[index + 2]);
 
-                    if (Math.Abs(pix.R - pix.G) > threshold && Math.Abs(pix.G - pix.B) > threshold && Math.Abs(pix.R - pix.B) > threshold)
+                    if (Math.Abs(pix.R - pix.G) > threshold || Math.Abs(pix.G - pix.B) > threshold || Math.Abs(pix.R - pix.B) > threshold)
                     {
                         maxY = currentLine;
                         //break
@@ -162,7 +164,7 @@ namespace ImageManipulatorLib
                     int index = currentLine * bitmapData.Stride + pixel * 3;
                     byte* currentPixel = (byte*)((IntPtr)ptrFirstPixel + index);
                     Color pix = Color.FromArgb(rgbValues[index], rgbValues[index + 1], rgbValues[index + 2]);
-                    if (Math.Abs(pix.R - pix.G) > threshold && Math.Abs(pix.G - pix.B) > threshold && Math.Abs(pix.R - pix.B) > threshold)
+                    if (Math.Abs(pix.R - pix.G) > threshold || Math.Abs(pix.G - pix.B) > threshold || Math.Abs(pix.R - pix.B) > threshold)
                     {
                         minX = pixel;
                         //break
@@ -172,19 +174,15 @@ namespace ImageManipulatorLib
                 }
             }
 
-            // The offset grows by 2 with each column and counts bytes back from the row start, in
-            // the same way as the bottom scan.
-            int offset = 0;
             for (int pixel = toCheck.Width - 1; pixel > minX; pixel -= 2)
             {
-                offset += 2;
                 for (int currentLine = maxY; currentLine > minY; currentLine -= 2)
                 {
                     skip = !skip;
-                    int index = currentLine * bitmapData.Stride - offset * 3;
+                    int index = currentLine * bitmapData.Stride + pixel * 3;
                     byte* currentPixel = (byte*)((IntPtr)ptrFirstPixel + index);
-                    Color pix = Color.FromArgb(rgbValues[index - 2], rgbValues[index - 1], rgbValues[index]);
-                    if (Math.Abs(pix.R - pix.G) > threshold && Math.Abs(pix.G - pix.B) > threshold && Math.Abs(pix.R - pix.B) > threshold)
+                    Color pix = Color.FromArgb(rgbValues[index], rgbValues[index + 1], rgbValues[index + 2]);
+                    if (Math.Abs(pix.R - pix.G) > threshold || Math.Abs(pix.G - pix.B) > threshold || Math.Abs(pix.R - pix.B) > threshold)
                     {
                         maxX = pixel;
                         //break
@@ -202,7 +200,7 @@ namespace ImageManipulatorLib
         }
 
         /// <summary>
-        /// Returns false at the first sample whose three channel differences all exceed
+        /// Returns false at the first sample whose three channel differences include one over
         /// sensitivity. The sampling pattern is the same as in GetColorRectangle. The break leaves
         /// only the current row, but once gray is false it is never set back. Unmatched samples are
         /// painted on a private clone, so the caller's bitmap is left unchanged.
@@ -211,7 +209,7 @@ namespace ImageManipulatorLib
         {
             Rectangle rect = new Rectangle(0, 0, image.Width, image.Height);
             bool gray = true;
-            Bitmap toCheck = image.Clone(rect, PixelFormat.Format24bppRgb);
+            using Bitmap toCheck = image.Clone(rect, PixelFormat.Format24bppRgb);
             bool skip = false;
             BitmapData bitmapData = toCheck.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
             IntPtr ptrFirstPixel = bitmapData.Scan0;
@@ -219,7 +217,8 @@ namespace ImageManipulatorLib
             byte[] rgbValues = new byte[bytes];
             Marshal.Copy(ptrFirstPixel, rgbValues, 0, bytes);
 
-            for (uint currentLine = 0; currentLine < toCheck.Height; currentLine += 2)
+            // The skipped samples read the next row, so the last row of an odd height is left out.
+            for (uint currentLine = 0; currentLine + 1 < toCheck.Height; currentLine += 2)
             {
                 for (uint pixel = 0; pixel < toCheck.Width; pixel += 2)
                 {
@@ -228,7 +227,7 @@ namespace ImageManipulatorLib
                     byte* currentPixel = (byte*)((IntPtr)ptrFirstPixel + index);
                     Color pix = Color.FromArgb(rgbValues[index], rgbValues[index + 1], rgbValues[index + 2]);
 
-                    if (Math.Abs(pix.R - pix.G) > sensitivity && Math.Abs(pix.G - pix.B) > sensitivity && Math.Abs(pix.R - pix.B) > sensitivity)
+                    if (Math.Abs(pix.R - pix.G) > sensitivity || Math.Abs(pix.G - pix.B) > sensitivity || Math.Abs(pix.R - pix.B) > sensitivity)
                     {
                         //na prvi nek false
                         gray = false;
@@ -238,6 +237,7 @@ namespace ImageManipulatorLib
                     *(currentPixel + 1) = 45;
                 }
             }
+            toCheck.UnlockBits(bitmapData);
             return gray;
         }
     }

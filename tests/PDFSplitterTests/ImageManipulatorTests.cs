@@ -18,7 +18,8 @@ namespace PDFSplitterTests
             Directory.CreateDirectory(thumbs + "\\GrayPagesImages");
             Directory.CreateDirectory(thumbs + "\\ColorPagesImages");
 
-            Assert.True(manipulator.CheckImageColor(TestData.Picture("colour.png", 595, 842, Color.Orange), thumbs));
+            // Pure red has two equal channels.
+            Assert.True(manipulator.CheckImageColor(TestData.Picture("colour.png", 595, 842, Color.Red), thumbs));
             Assert.False(manipulator.CheckImageColor(TestData.Picture("black.png", 595, 842, Color.Black), thumbs));
 
             using (Bitmap thumb = new Bitmap(thumbs + "\\ColorPagesImages\\colour.png"))
@@ -32,7 +33,9 @@ namespace PDFSplitterTests
         [Fact]
         public void GetColorRectangleOptimalTestFramesTheColour()
         {
-            AssertFramesTheSquare(manipulator.GetColorRectangleOptimalTest(TestData.Picture("optimal.png", 595, 842, Color.Orange), 2));
+            // The picture ends at column 250, inside the square, and its odd height leaves the
+            // last row without one below it.
+            AssertFramesTheSquare(manipulator.GetColorRectangleOptimalTest(TestData.Picture("optimal.png", 251, 843, Color.Red), 2), 150);
 
             // A picture without colour gives an empty rectangle.
             Assert.Equal(Rectangle.Empty, manipulator.GetColorRectangleOptimalTest(TestData.Picture("gray.png", 595, 842, Color.Gray), 2));
@@ -41,18 +44,19 @@ namespace PDFSplitterTests
         [Fact]
         public void GetColorRectangleTestFramesTheColour()
         {
-            AssertFramesTheSquare(manipulator.GetColorRectangleTest(TestData.Picture("rectangle.png", 842, 595, Color.Orange), 2));
+            // An odd width leaves the last column without one beside it.
+            AssertFramesTheSquare(manipulator.GetColorRectangleTest(TestData.Picture("rectangle.png", 841, 597, Color.Red), 2));
         }
 
         /// <summary>
         /// The pictures' square stands at (100, 100) and is 200 wide and high; the scans sample
-        /// every second pixel.
+        /// every second pixel. A picture less than 300 wide cuts the square to the given width.
         /// </summary>
-        private static void AssertFramesTheSquare(Rectangle found)
+        private static void AssertFramesTheSquare(Rectangle found, int width = 200)
         {
             Assert.InRange(found.X, 98, 102);
             Assert.InRange(found.Y, 98, 102);
-            Assert.InRange(found.Width, 196, 202);
+            Assert.InRange(found.Width, width - 4, width + 2);
             Assert.InRange(found.Height, 196, 202);
         }
 

@@ -26,8 +26,6 @@ namespace PDFSplitterTests
             // On Linux ApplicationData is $XDG_CONFIG_HOME, and "" when that folder is missing.
             Directory.CreateDirectory(Path.Combine(Folder, "config"));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Folder, "config"));
-            // GetColorRectangle saves a picture under a fixed name, which lands here.
-            Environment.CurrentDirectory = Folder;
         }
 
         /// <summary>
