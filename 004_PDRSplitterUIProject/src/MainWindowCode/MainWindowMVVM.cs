@@ -336,8 +336,11 @@ namespace PDRSplitterUIProject.MainWindowCode
         {
             DragEventArgs dragEvent = param as DragEventArgs;
 
-            // FileDrop data is an array of full paths, one for each dropped item.
+            // FileDrop data is an array of full paths, one for each dropped item. Dropped text or
+            // other data holds none, and nothing is opened.
             string[] files = (string[])dragEvent.Data.GetData(DataFormats.FileDrop);
+            if (files == null)
+                return;
             
             // Only a single dropped file is accepted. If more are dropped, a message is shown and
             // nothing is opened.
@@ -376,8 +379,8 @@ namespace PDRSplitterUIProject.MainWindowCode
             // Set filter for file extension and default file extension
             dlg.DefaultExt = ".pdf";
             dlg.Filter = "Adobe Acrobat Files (*.pdf)|*.pdf";
-            // Shown while the dialog is open. If the dialog is cancelled this text stays, because
-            // only OpenPDFFile replaces PDFPathString.
+            // Shown while the dialog is open. If the dialog is cancelled the earlier text comes back.
+            string previousPathString = PDFPathString;
             PDFPathString = "Reading PDF Document";
             // Display OpenFileDialog by calling ShowDialog method 
             Nullable<bool> result = dlg.ShowDialog();
@@ -388,6 +391,7 @@ namespace PDRSplitterUIProject.MainWindowCode
                 OpenPDFFile(dlg.FileName);
 
             }
+            else PDFPathString = previousPathString;
 
         }
 

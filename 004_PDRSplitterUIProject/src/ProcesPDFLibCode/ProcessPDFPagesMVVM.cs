@@ -300,7 +300,8 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
         private void CancelLoadPdfDocumentAction()
         {
             Console.WriteLine("vidimo se");
-            cts.Cancel();
+            // cts is null until MakePDFThumbs has run, and then there is no load to cancel.
+            cts?.Cancel();
             
         }
 
@@ -1054,25 +1055,27 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
             int total = PDFColorSplitterProjectInstance.AllPages.Count;
             var gray = new ObservableCollection<PDFSinglePage>();
             var color = new ObservableCollection<PDFSinglePage>();
+            object sharedLock = new object();
             
             try
             {
                 // The loop body runs on several threads at once, so gray, color, index and the
-                // progress value are shared without locking.
+                // progress value change only under sharedLock.
                 Parallel.ForEach(PDFColorSplitterProjectInstance.AllPages, parallelOptions, (page, loopState) =>
                 {
-                    if (ImageUnsafePixelManipulator.IsImageGrayScale(new Bitmap(page.PageImagePath), SensitivityThreshold))
+                    using Bitmap pageImage = new Bitmap(page.PageImagePath);
+                    if (ImageUnsafePixelManipulator.IsImageGrayScale(pageImage, SensitivityThreshold))
                     {
                         page.PageColorMode = PDFManipulatorLib.ColorMode.Gray;
-                        gray.Add(page);
+                        lock (sharedLock) gray.Add(page);
                     }
                     else
                     {
                         page.PageColorMode = PDFManipulatorLib.ColorMode.Color;
-                        color.Add(page);
+                        lock (sharedLock) color.Add(page);
                     }
                     // Progress is a whole percent of pages done. Example: 7 of 20 pages gives 35.
-                    AutoProcessProgressValue = (double)Math.Round(Convert.ToDecimal(++index) / Convert.ToDecimal(total) * 100, 0);
+                    lock (sharedLock) AutoProcessProgressValue = (double)Math.Round(Convert.ToDecimal(++index) / Convert.ToDecimal(total) * 100, 0);
                 });
 
                 ColorListAnimationVisible = Visibility.Hidden;
@@ -1102,6 +1105,10 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
                     
                     gray.Clear();
                     color.Clear();
+                    GrayPages.View.Refresh();
+                    ColorPages.View.Refresh();
+                    ColorListAnimationVisible = Visibility.Hidden;
+                    GrayListAnimationVisible = Visibility.Hidden;
 
                     AutoProcessProgressValue = 0;
                     AutoProcesInProgress = false;
@@ -1144,10 +1151,12 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
                 // The coloured region is outlined in red with a 3 pixel pen and filled with green
                 // at alpha 100 of 255, so the page stays visible beneath it.
                 Rectangle cropRectangle = imageManipulator.GetColorRectangleOptimalTest(pagePath, mySensitivity);
-                Bitmap image = new Bitmap(pagePath);
-                Graphics gra = Graphics.FromImage(image);
-                gra.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Red, 3), cropRectangle);
-                gra.FillRectangle(new SolidBrush(System.Drawing.Color.FromArgb(100, 0, 255, 0)), cropRectangle);
+                using Bitmap image = new Bitmap(pagePath);
+                using Graphics gra = Graphics.FromImage(image);
+                using System.Drawing.Pen pen = new System.Drawing.Pen(System.Drawing.Color.Red, 3);
+                using SolidBrush brush = new SolidBrush(System.Drawing.Color.FromArgb(100, 0, 255, 0));
+                gra.DrawRectangle(pen, cropRectangle);
+                gra.FillRectangle(brush, cropRectangle);
 
                 // OnLoad caching reads the whole stream during EndInit, which is what lets the
                 // stream be disposed at the end of this block.
@@ -1237,8 +1246,8 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
                 }
             });
 
-            // This runs as soon as the task is started, not when saving finishes.
-            PageimagetAnimationVisible = Visibility.Hidden;
+            // Hidden again when saving finishes.
+            saveColorGrayTask.ContinueWith(task => PageimagetAnimationVisible = Visibility.Hidden);
         }
 
         private void ProcessPDFDocument()

@@ -39,7 +39,7 @@ namespace PDRSplitterUIProject.Utilities
                 pdfImage.SetWidthHeight(0, 0);
                 
             }
-            else if (int.Parse(value.ToString()) > pdfImage.MaxHeight)
+            else if (!int.TryParse(value.ToString(), out int height) || height > pdfImage.MaxHeight)
             {
                 pdfImage.SetWidthHeight(0, pdfImage.MaxHeight);
 

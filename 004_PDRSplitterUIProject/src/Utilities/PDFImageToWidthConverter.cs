@@ -41,7 +41,7 @@ namespace PDRSplitterUIProject.Utilities
                 pdfImage.SetWidthHeight(0, 0);
                 
             }
-            else if((int.Parse(value.ToString()) > pdfImage.MaxWidth))
+            else if(!int.TryParse(value.ToString(), out int width) || width > pdfImage.MaxWidth)
             {
                 Console.WriteLine("jeste veca je sirina");
                   pdfImage.SetWidthHeight(pdfImage.MaxWidth,0);

@@ -35,9 +35,11 @@ namespace PDRSplitterUIProject.Utilities
                   if (existPageOrderNumber!=null )
                   {
                      // Image files are numbered by their index in the image directory, so adding 1
-                     // gives the number shown. For example, index 4 is shown as 5.
-                     string modifiedFileName= fileNameWithNumber.Replace(existPageOrderNumber.ToString()
-                          ,(existPageOrderNumber+1).ToString()
+                     // gives the number shown. For example, index 4 is shown as 5. Only the last
+                     // occurrence is the index, so digits earlier in the name stay.
+                     int numberStart = fileNameWithNumber.LastIndexOf(existPageOrderNumber.ToString());
+                     string modifiedFileName= fileNameWithNumber.Remove(numberStart, existPageOrderNumber.ToString().Length)
+                          .Insert(numberStart, (existPageOrderNumber+1).ToString()
 
                           );
 
