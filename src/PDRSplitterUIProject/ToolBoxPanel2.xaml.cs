@@ -8,7 +8,7 @@ namespace PDRSplitterUIProject
 	public partial class ToolBoxPanel2 : UserControl
 	{
 		/// <summary>
-		/// Must match x:Class in ToolBoxPanel2.xaml, despite this file's different name.
+		/// Must match x:Class in ToolBoxPanel2.xaml.
 		/// </summary>
 		public ToolBoxPanel2()
 		{
