@@ -24,21 +24,21 @@ namespace ImageManipulatorLib
             bool color = false;
             // The height of 300 * sqrt(2) gives 424 after truncation, so every page is fitted into
             // a 300 x 424 portrait box.
-            using Bitmap tmp = LoadResizeResampleImage(new Size(300, (int)(Math.Sqrt(2) * 300)), filename);
+            using Bitmap thumb = LoadResizeResampleImage(new Size(300, (int)(Math.Sqrt(2) * 300)), filename);
             // Only the part after the last backslash is kept, so a path with forward slashes keeps
             // its folders in the saved name.
             string fileName = filename.Split('\\').Last();
 
             // A sensitivity of 3 means a sample counts as colour if any pair of its channels
             // differs by more than 3.
-            if (ImageUnsafePixelManipulator.IsImageGrayScale(tmp, 3))
+            if (ImageUnsafePixelManipulator.IsImageGrayScale(thumb, 3))
             {
-                SaveImage(tmp, thumbsFolder + "\\GrayPagesImages\\" + fileName);
+                SaveImage(thumb, thumbsFolder + "\\GrayPagesImages\\" + fileName);
                 color = false;
             }
             else
             {
-                SaveImage(tmp, thumbsFolder + "\\ColorPagesImages\\" + fileName);
+                SaveImage(thumb, thumbsFolder + "\\ColorPagesImages\\" + fileName);
                 color = true;
             }
 

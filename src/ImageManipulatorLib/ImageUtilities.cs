@@ -74,9 +74,9 @@ namespace ImageManipulatorLib
         /// <summary>
         /// Returns null when no encoder has this MIME type.
         /// </summary>
-        private static ImageCodecInfo GetEncoderInfo(string mymeType)
+        private static ImageCodecInfo GetEncoderInfo(string mimeType)
         {
-            string lookupKey = mymeType.ToLower();
+            string lookupKey = mimeType.ToLower();
 
             ImageCodecInfo foundCodec = null;
             if (Encoders.ContainsKey(lookupKey))

@@ -277,8 +277,8 @@ namespace PDFManipulatorLib
             PdfDocument mergedDocument = new PdfDocument();
             foreach (var pageNum in pagesIndexes)
             {
-                int num = pageNum + 1;
-                string pdfPath = allPagesPDFFolderPath + @"page_" + num + ".pdf";
+                int pageNumber = pageNum + 1;
+                string pdfPath = allPagesPDFFolderPath + @"page_" + pageNumber + ".pdf";
                 // Each index is zero-based and reads page_{index+1}.pdf, so
                 // SplitWorkingPDFDocumentToSinglePageDocuments must have run first; a duplicate
                 // index adds that page twice.

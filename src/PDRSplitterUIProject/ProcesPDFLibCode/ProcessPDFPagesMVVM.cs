@@ -212,14 +212,14 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
         {
             if (MessageBox.Show("Are you sure?", "Warning", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
-                var nextPage = PDFColorSplitterProjectInstance.ActivePage;
+                var removedPage = PDFColorSplitterProjectInstance.ActivePage;
                 // A removed page gets a mode that neither filter accepts, so it drops out of both
                 // lists while staying in AllPages.
                 PDFColorSplitterProjectInstance.ActivePage.PageColorMode = ColorMode.ColorDeleted;
                 RefreshUI();
                 // Steps one page past the removed one; past the end, SetActiveImage falls back to
                 // page 0.
-                SetActiveImage(nextPage.PageNumber+1);
+                SetActiveImage(removedPage.PageNumber+1);
             }
         }
 
@@ -227,10 +227,10 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
         {
             if (MessageBox.Show("Are you sure?", "Warning", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
-                var nextPage = PDFColorSplitterProjectInstance.ActivePage;
+                var removedPage = PDFColorSplitterProjectInstance.ActivePage;
                 PDFColorSplitterProjectInstance.ActivePage.PageColorMode = ColorMode.GrayDeleted;
                 RefreshUI();
-                SetActiveImage(nextPage.PageNumber + 1);
+                SetActiveImage(removedPage.PageNumber + 1);
             }
         }
 
@@ -971,10 +971,10 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
 
         private void ChangeActivePDFPageObject(Object param)
         {
-            SelectionChangedEventArgs mouseWheelArgs = param as SelectionChangedEventArgs;
-            if (null != mouseWheelArgs)
+            SelectionChangedEventArgs selectionArgs = param as SelectionChangedEventArgs;
+            if (null != selectionArgs)
             {
-                var list = mouseWheelArgs.OriginalSource as ListBox;
+                var list = selectionArgs.OriginalSource as ListBox;
                 if (list != null)
                 {
                     var currentItem = list.SelectedItem;
@@ -1152,11 +1152,11 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
                 // at alpha 100 of 255, so the page stays visible beneath it.
                 Rectangle cropRectangle = imageManipulator.GetColorRectangleOptimalTest(pagePath, mySensitivity);
                 using Bitmap image = new Bitmap(pagePath);
-                using Graphics gra = Graphics.FromImage(image);
+                using Graphics graphics = Graphics.FromImage(image);
                 using System.Drawing.Pen pen = new System.Drawing.Pen(System.Drawing.Color.Red, 3);
                 using SolidBrush brush = new SolidBrush(System.Drawing.Color.FromArgb(100, 0, 255, 0));
-                gra.DrawRectangle(pen, cropRectangle);
-                gra.FillRectangle(brush, cropRectangle);
+                graphics.DrawRectangle(pen, cropRectangle);
+                graphics.FillRectangle(brush, cropRectangle);
 
                 // OnLoad caching reads the whole stream during EndInit, which is what lets the
                 // stream be disposed at the end of this block.
@@ -1190,7 +1190,7 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
             // and the name loses its last four characters, assumed to be an extension such as
             // ".pdf". Example: C:\docs\report.pdf gives C:\docs\report_color.pdf and
             // C:\docs\report_bw.pdf.
-            String[] strLines = fileName.Split('\\');
+            String[] pathParts = fileName.Split('\\');
             progressWidthValue = MainWindowRef.processPDFPageControl.AddressBarRectangle.Width;
 
             // The arrays are sized from the views now, on the calling thread, and filled later
@@ -1198,11 +1198,11 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
             int[] colorPagesIndexes = new int[ColorPages.View.Cast<PDFSinglePage>().Count()];
             int[] grayPagesIndexes = new int[GrayPages.View.Cast<PDFSinglePage>().Count()];
 
-            String lastFolder = fileName.Substring(0, fileName.Count() - strLines.Last().Count());
-            String tempFileName = strLines.Last().Substring(0, strLines.Last().Count() - 4);
+            String lastFolder = fileName.Substring(0, fileName.Count() - pathParts.Last().Count());
+            String baseFileName = pathParts.Last().Substring(0, pathParts.Last().Count() - 4);
 
-            String colorDocumentName = lastFolder + tempFileName + "_color.pdf";
-            String grayDocumentName = lastFolder + tempFileName + "_bw.pdf";
+            String colorDocumentName = lastFolder + baseFileName + "_color.pdf";
+            String grayDocumentName = lastFolder + baseFileName + "_bw.pdf";
             int index = 0;
 
             var saveColorGrayTask = Task.Factory.StartNew(delegate
@@ -1370,9 +1370,9 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
 
         private void SetDocumentStateTextColor(Color color)
         {
-            SolidColorBrush newColor = new SolidColorBrush();
-            newColor.Color = color;
-            MainWindowRef.processPDFPageControl.txtDocumentState.Foreground = newColor;
+            SolidColorBrush brush = new SolidColorBrush();
+            brush.Color = color;
+            MainWindowRef.processPDFPageControl.txtDocumentState.Foreground = brush;
         }
         #endregion
         #endregion

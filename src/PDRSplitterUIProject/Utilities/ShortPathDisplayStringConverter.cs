@@ -15,13 +15,13 @@ namespace PDRSplitterUIProject.Utilities
           
             // Turns a page's image path into a display label: the file name without its extension,
             // with the page index raised by one.
-            PDFSinglePage referenceImage = value as PDFSinglePage;
+            PDFSinglePage page = value as PDFSinglePage;
 
             string retVal = string.Empty;
 
-            if(referenceImage!=null)
+            if(page!=null)
             {
-                string pathName = referenceImage.PageImagePath.ToString();
+                string pathName = page.PageImagePath.ToString();
                 
                 //20141007-09G0019_46-26.jpg
 
