@@ -65,8 +65,7 @@ namespace ImageManipulatorLib
             {
                 try
                 {
-                    Bitmap result = (Bitmap)Image.FromFile(fileName);
-                    return result;
+                    return (Bitmap)Image.FromFile(fileName);
                 }
                 catch (Exception ex)
                 {

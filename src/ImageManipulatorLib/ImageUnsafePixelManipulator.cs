@@ -43,7 +43,7 @@ namespace ImageManipulatorLib
                 {
                     skip = !skip;
                     int index = (int)(pixel * bitmapData.Stride + (currentLine + Convert.ToInt32(skip)) * 3);
-                    byte* currentPixel = (byte*)((IntPtr)ptrFirstPixel + index);
+                    byte* currentPixel = (byte*)(ptrFirstPixel + index);
                     Color pix = Color.FromArgb(rgbValues[index], rgbValues[index + 1], rgbValues[index + 2]);
 
                     if (Math.Abs(pix.R - pix.G) > threshold || Math.Abs(pix.G - pix.B) > threshold || Math.Abs(pix.R - pix.B) > threshold)
@@ -74,7 +74,6 @@ namespace ImageManipulatorLib
             }
 
             Point ptmin = new Point((int)minX, (int)minY);
-            Point ptmax = new Point((int)maxX, (int)maxY);
             // Width and height are max minus min, so the last coloured column and row are outside
             // the rectangle.
             crop = new Rectangle(ptmin, new Size((int)(maxX - minX), (int)(maxY - minY)));
@@ -117,7 +116,6 @@ namespace ImageManipulatorLib
                 {
                     skip = !skip;
                     int index = (currentLine + Convert.ToInt32(skip)) * bitmapData.Stride + pixel * 3;
-                    byte* currentPixel = (byte*)((IntPtr)ptrFirstPixel + index);
                     Color pix = Color.FromArgb(rgbValues[index], rgbValues[index + 1], rgbValues[index + 2]);
 
                     if (Math.Abs(pix.R - pix.G) > threshold || Math.Abs(pix.G - pix.B) > threshold || Math.Abs(pix.R - pix.B) > threshold)
@@ -142,7 +140,6 @@ namespace ImageManipulatorLib
                     skip = !skip;
                     // pixel runs from the width down to 1, so the column read is pixel - 1.
                     int index = currentLine * bitmapData.Stride + (pixel - 1) * 3;
-                    byte* currentPixel = (byte*)((IntPtr)ptrFirstPixel + index);
                     Color pix = Color.FromArgb(rgbValues[index], rgbValues[index + 1], rgbValues[index + 2]);
 
                     if (Math.Abs(pix.R - pix.G) > threshold || Math.Abs(pix.G - pix.B) > threshold || Math.Abs(pix.R - pix.B) > threshold)
@@ -162,7 +159,6 @@ namespace ImageManipulatorLib
                 {
                     skip = !skip;
                     int index = currentLine * bitmapData.Stride + pixel * 3;
-                    byte* currentPixel = (byte*)((IntPtr)ptrFirstPixel + index);
                     Color pix = Color.FromArgb(rgbValues[index], rgbValues[index + 1], rgbValues[index + 2]);
                     if (Math.Abs(pix.R - pix.G) > threshold || Math.Abs(pix.G - pix.B) > threshold || Math.Abs(pix.R - pix.B) > threshold)
                     {
@@ -180,7 +176,6 @@ namespace ImageManipulatorLib
                 {
                     skip = !skip;
                     int index = currentLine * bitmapData.Stride + pixel * 3;
-                    byte* currentPixel = (byte*)((IntPtr)ptrFirstPixel + index);
                     Color pix = Color.FromArgb(rgbValues[index], rgbValues[index + 1], rgbValues[index + 2]);
                     if (Math.Abs(pix.R - pix.G) > threshold || Math.Abs(pix.G - pix.B) > threshold || Math.Abs(pix.R - pix.B) > threshold)
                     {
@@ -224,7 +219,7 @@ namespace ImageManipulatorLib
                 {
                     skip = !skip;
                     int index = (int)((currentLine + Convert.ToInt32(skip)) * bitmapData.Stride + (pixel * 3));
-                    byte* currentPixel = (byte*)((IntPtr)ptrFirstPixel + index);
+                    byte* currentPixel = (byte*)(ptrFirstPixel + index);
                     Color pix = Color.FromArgb(rgbValues[index], rgbValues[index + 1], rgbValues[index + 2]);
 
                     if (Math.Abs(pix.R - pix.G) > sensitivity || Math.Abs(pix.G - pix.B) > sensitivity || Math.Abs(pix.R - pix.B) > sensitivity)

@@ -88,7 +88,6 @@ namespace PDFManipulatorLib
             DirectoryInfo di = new FileInfo(this.WorkingDocumentLocation).Directory;
             if (di != null)
             {
-                string exportedPDFPageImagesFolderPath = di.FullName + @"\AllPagesImages\";
                 PDFManipulator.SplitWorkingPDFDocumentToSinglePageDocuments();              
             }
         }

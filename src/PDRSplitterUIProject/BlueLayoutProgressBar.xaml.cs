@@ -38,11 +38,9 @@ namespace PDRSplitterUIProject
             }
            set 
            {
-               var pb = autoProgress; 
-             
                // Writes only when the value differs, so repeated equal values leave the bar
                // untouched.
-               if (pb != null && pb.Value != value) pb.Value = value; ;
+               if (autoProgress != null && autoProgress.Value != value) autoProgress.Value = value;
 
                
            }

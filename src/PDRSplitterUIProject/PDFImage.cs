@@ -43,24 +43,22 @@ namespace PDRSplitterUIProject
             Console.WriteLine("neko menja nesto");
             // Elements 1 and 2 of SourceImage are used as width and height. For example, 1000 and
             // 500 give a ratio of 2. A zero at index 2 throws DivideByZeroException.
-            decimal ratio = (decimal)this.SourceImage[1] / (decimal)this.SourceImage[2];
+            decimal ratio = (decimal)this.SourceImage[1] / this.SourceImage[2];
             // A max of zero is read as "not set yet" and falls back to the source size.
             if (this.MaxWidth == 0) this.MaxWidth = this.SourceImage[1];
             if (this.MaxHeight == 0) this.MaxHeight = this.SourceImage[2];
 
             if (height == 0)
             {
-                int Width = width;
                 // Request 1200 with max 1000 and ratio 2: width becomes 1000 and height becomes
                 // 500.
-                this.imagePDFWidth = Width <= this.maxWidth ? Width : this.MaxWidth;
+                this.imagePDFWidth = width <= this.maxWidth ? width : this.MaxWidth;
                 this.imagePDFHeight = (int)(this.imagePDFWidth / ratio);
             }
 
             if (width == 0)
             {
-                int Height = height;
-                this.imagePDFHeight = Height <= this.maxHeight ? Height : this.MaxHeight;
+                this.imagePDFHeight = height <= this.maxHeight ? height : this.MaxHeight;
                 this.imagePDFWidth = (int)(this.imagePDFHeight * ratio);
             }
 
@@ -101,12 +99,12 @@ namespace PDRSplitterUIProject
                         // divisor. For example, 300 / 150 = 2, so a source width of 2000 gives
                         // MaxWidth 1000. A DPI of 0 throws.
                         decimal inch = (decimal)this.WorkingImage[0] / value;
-                        this.MaxWidth = (int)((decimal)this.SourceImage[1]/inch);
-                        this.MaxHeight = (int)((decimal)this.SourceImage[2] / inch);
+                        this.MaxWidth = (int)(this.SourceImage[1]/inch);
+                        this.MaxHeight = (int)(this.SourceImage[2] / inch);
                         // The fields are written directly, so the size is not re-clamped through
                         // SetWidthHeight; notifications are raised below instead.
-                        this.imagePDFWidth = (int)((decimal)this.WorkingImage[1]/inch);
-                        this.imagePDFHeight = (int)((decimal)this.WorkingImage[2] / inch);
+                        this.imagePDFWidth = (int)(this.WorkingImage[1]/inch);
+                        this.imagePDFHeight = (int)(this.WorkingImage[2] / inch);
                     }
                     NotifyPropertyChanged("ImagePDFDPI");
                     NotifyPropertyChanged("ImagePDFWidth");

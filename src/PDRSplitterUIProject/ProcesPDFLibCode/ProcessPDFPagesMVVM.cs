@@ -994,7 +994,7 @@ namespace PDRSplitterUIProject.ProcesPDFLibCode
             {
                 // One standard wheel notch is 120 units, so a partial notch gives 0 and does
                 // nothing.
-                Int32 delta = (param as MouseWheelEventArgs).Delta / 120;
+                Int32 delta = mouseWheelArgs.Delta / Mouse.MouseWheelDeltaForOneLine;
                 if (delta > 0)
                 {
                     if (CanNextPageAction)

@@ -16,9 +16,7 @@ namespace PDRSplitterUIProject.Utilities
 
             // Shows the image height capped at MaxHeight. For example, height 4000 with MaxHeight
             // 3508 displays 3508.
-            int value2Return=(pdfImage.ImagePDFHeight <= pdfImage.MaxHeight) ? pdfImage.ImagePDFHeight : pdfImage.MaxHeight;
-
-            return value2Return;
+            return (pdfImage.ImagePDFHeight <= pdfImage.MaxHeight) ? pdfImage.ImagePDFHeight : pdfImage.MaxHeight;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -17,11 +17,9 @@ namespace PDRSplitterUIProject.Utilities
             // with the page index raised by one.
             PDFSinglePage page = value as PDFSinglePage;
 
-            string retVal = string.Empty;
-
             if(page!=null)
             {
-                string pathName = page.PageImagePath.ToString();
+                string pathName = page.PageImagePath;
                 
                 //20141007-09G0019_46-26.jpg
 
@@ -54,7 +52,7 @@ namespace PDRSplitterUIProject.Utilities
         }
 
             // Any value that is not a PDFSinglePage yields an empty string.
-            return retVal;
+            return string.Empty;
         }
 
         public object ConvertBack(object value, Type targetType,
